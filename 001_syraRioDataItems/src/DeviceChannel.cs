@@ -227,6 +227,14 @@ namespace syraRio.DataItems
 
         #region overrides
 
+        /// <summary>
+        /// Channels are equal when their Cids are; other must not be null.
+        /// </summary>
+        bool IEquatable<DeviceChannel>.Equals(DeviceChannel other)
+        {
+            return Cid == other.Cid;
+        }
+
         public override int GetHashCode()
         {
             // Hashes Cid alone, with null treated as empty, so a channel without a Cid still gets

@@ -96,7 +96,7 @@ namespace syraRio.Protocol
 			// here, so indexes below depend on that order.
 			IdmapValue = Grammar.Command("IDMAP_VALUE",
 				Grammar.Param(
-					SpracheExtensions.DelimitedPermutations(
+					SpracheExtensions.DelimitedPermutations<char, object>(
 						Parse.Char(':'),
 						Grammar.Group("PARAMS", Lexer.Identifier),
 						Grammar.Group("COOKIES", Lexer.Identifier),

@@ -41,7 +41,7 @@ namespace syraRio.Protocol
 			// the wire.
 			IdmapValue = Grammar.Command("IDMAP_VALUE",
 				Grammar.Param(
-					SpracheExtensions.DelimitedPermutations(
+					SpracheExtensions.DelimitedPermutations<char, object>(
 						Parse.Char(':'),
 						Grammar.Group("PARAMS", Lexer.Identifier),
 						Grammar.Group("CHPARAMS", IdmapChannelDescr),

@@ -52,6 +52,16 @@ namespace syraRio.Tracker {
       }
     }
 
+    public byte[] RawData {
+      get { return rawData; }
+      set {
+        if (rawData == value) return;
+
+        rawData = value;
+        OnPropertyChanged("RawData");
+      }
+    }
+
     public ObservableKeyedCollection<string, StringRecord> Params {
       get { return parameters; }
       protected set {
@@ -101,6 +111,7 @@ namespace syraRio.Tracker {
     private string cid;
     private double readout;
     private DateTime updated;
+    private byte[] rawData;
     private ObservableKeyedCollection<string, StringRecord> parameters;
     #endregion
   }

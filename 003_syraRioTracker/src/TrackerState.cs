@@ -173,6 +173,12 @@ namespace syraRio.Tracker
       if (!Channels[CID].Params.Contains(CPID)) { Channels[CID].Params.Add(new StringRecord(CPID, value)); }
       else { Channels[CID].Params[CPID].Value = value; }
     }
+
+    void IChannelwiseConfigurableTracker.StoreRawChannelData(string CID, byte[] data)
+    {
+      if (!Channels.Contains(CID)) { Channels.Add(new DeviceChannel(CID)); }
+      Channels[CID].RawData = data;
+    }
     #endregion
 
     #region ILoggingTracker Contract

@@ -1,5 +1,6 @@
 using syraRio.Interfaces.Tracker;
 using syraRio.Utils.StateMachine;
+using Sprache;
 using System;
 using System.Linq;
 

@@ -193,11 +193,11 @@ namespace syraRio.Configurator.Core
 			this.m_conn = connection;
 
 			m_protoCtrl.Bind(this.m_conn);
-			m_protoCtrl.SwitchToState(ProtocolController.ConnectionState.Connecting);
+			m_protoCtrl.SwitchToState(ProtocolController.ConnectionState.AwaitVersion);
 		}
 
 		public void Unbind() {
-			m_protoCtrl.SwitchToState(ProtocolController.ConnectionState.Disconnected);
+			m_protoCtrl.SwitchToState(ProtocolController.ConnectionState.Closed);
 			m_protoCtrl.Unbind(m_conn);
 			m_conn = null;
 		}
