@@ -51,7 +51,7 @@ namespace syraRio.Configurator.Core
             {
                 foreach (var param in channel.Value)
                 {
-                    ts.Channels[channel.Key] = new DeviceChannel(channel.Key);
+                    if (!ts.Channels.Contains(channel.Key)) ts.Channels.Add(new DeviceChannel(channel.Key));
                     ts.Channels[channel.Key].Params[param.Key] = new StringRecord(param.Key, param.Value);
                 }
             }
