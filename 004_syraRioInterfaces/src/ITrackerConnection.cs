@@ -5,7 +5,7 @@ namespace syraRio.Interfaces
     /// <summary>
     /// An open connection to a tracker.
     /// </summary>
-    public interface ITrackerConnection : IBidirectionalCommunication<RawDataEventArgs>
+    public interface ITrackerConnection : IBidirectionalCommunication<RawDataEventArgs>, IDisposable
     {
         /// <summary>
         /// The unique ID of this connection.

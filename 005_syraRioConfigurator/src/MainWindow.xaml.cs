@@ -11,7 +11,6 @@ using System.IO;
 using Microsoft.Win32;
 
 using WPFLocalizeExtension.Engine;
-using WPFLocalizeExtension.Providers;
 
 using syraRio.Configurator.ViewModels;
 using syraRio;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using syraRio.Configurator.Properties;
 using WPFLocalizeExtension;
-using WPFLocalizeExtension.Setters;
 using WPFLocalizeExtension.Engine;
 using System.Windows.Markup;
 

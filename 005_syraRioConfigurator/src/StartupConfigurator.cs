@@ -3,7 +3,6 @@ using System.Windows;
 using System.Net.Sockets;
 
 using WPFLocalizeExtension.Engine;
-using WPFLocalizeExtension.Providers;
 
 using syraRio.Configurator.ViewModels;
 using syraRio;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
@@ -13,6 +14,17 @@ namespace syraRio.Utils
     public class ObservableViewModelCollection<TViewModel, TModel> : ObservableCollection<TViewModel>
     {
         private readonly Func<TModel, TViewModel> m_viewModelFactory;
+
+        public ObservableViewModelCollection(ICollection<TModel> source, Func<TModel, TViewModel> viewModelFactory)
+        {
+            m_viewModelFactory = viewModelFactory;
+            foreach (var model in source)
+                Add(CreateViewModel(model));
+
+            // The source must implement INotifyCollectionChanged, otherwise the cast below throws
+            // InvalidCastException.
+            ((INotifyCollectionChanged)source).CollectionChanged += OnSourceCollectionChanged;
+        }
 
         protected virtual TViewModel CreateViewModel(TModel model)
         {
