@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Sprache;
 using syraRio.Protocol;
@@ -45,9 +46,21 @@ namespace syraRio.Tests
             var s = new Session();
             s.Tracker.Post("LOG:U:fir");
             s.Tracker.Post("st\nLOG:U:two\\\nlines\n");
+            s.Tracker.Post("LOG:U:dir\\\\\nLOG:U:last\n");
 
-            Assert.Equal(new[] { "first", "two\nlines" }, s.State.Log.Select(l => l.Message));
+            Assert.Equal(new[] { "first", "two\nlines", "dir\\", "last" }, s.State.Log.Select(l => l.Message));
             Assert.Empty(s.Errors);
+        }
+
+        [Fact]
+        public void AFailedStateSwitchLeavesTheControllerWorking()
+        {
+            var s = new Session();
+            Assert.Throws<KeyNotFoundException>(() => s.PC.SwitchToState(ProtocolController.ConnectionState.Unknown));
+
+            s.TCC.Reboot();
+            Assert.Equal(new[] { "PM_REBOOT" }, s.Tracker.Sent);
+            Assert.Equal("Idle", s.TCC.ConnectionState);
         }
 
         [Fact]

@@ -5,7 +5,7 @@ namespace syraRio.Utils.StateMachine
 {
     /// <summary>
     /// Requests made from inside Enter or Leave are queued, not nested; the loop in SwitchToState
-    /// runs them after the current Enter returns.
+    /// runs them after the current target's Enter returns.
     /// </summary>
     public abstract class AbstractStateMachine<M> : IStateMachine<M> where M : class, IStateMachine<M>
     {
@@ -53,20 +53,28 @@ namespace syraRio.Utils.StateMachine
             m_stateIsChanging = true;
             m_requsetedStateID = newStateID;
 
-            do
+            try
             {
-                CurrentState.Leave(this as M);
+                do
+                {
+                    // The target is read and the flag cleared before Leave, so a request made
+                    // inside Leave or Enter runs the loop again once this target is entered.
+                    var targetStateID = m_requsetedStateID;
+                    m_newStateIdRequested = false;
 
-                // An unregistered ID throws KeyNotFoundException.
-                CurrentState = States[m_requsetedStateID];
-                // This is cleared before Enter, so a request made inside Enter runs the loop
-                // again.
-                m_newStateIdRequested = false;
+                    CurrentState.Leave(this as M);
 
-                CurrentState.Enter(this as M);
-            } while (m_newStateIdRequested);
+                    // An unregistered ID throws KeyNotFoundException.
+                    CurrentState = States[targetStateID];
 
-            m_stateIsChanging = false;
+                    CurrentState.Enter(this as M);
+                } while (m_newStateIdRequested);
+            }
+            finally
+            {
+                // Also after a throw, so later switches run instead of only being queued.
+                m_stateIsChanging = false;
+            }
         }
     }
 }
