@@ -104,11 +104,11 @@ namespace syraRio.Protocol {
         string m_cmdTail = String.Empty;
         Decoder m_decoder = Encoding.UTF8.GetDecoder();
         /// <summary>
-        /// Splits after each newline that is not directly preceded by a backslash, so escaped
-        /// newlines stay inside one command. The lookbehind keeps the newline on the preceding
-        /// part.
+        /// Splits after each newline that follows an even number of backslashes (each pair an
+        /// escaped backslash), so escaped newlines stay inside one command. The lookbehind keeps
+        /// the newline on the preceding part.
         /// </summary>
-        static readonly String rx_delimiter = @"(?<=[^" + Regex.Escape('\\'.ToString()) + "]" + Regex.Escape('\n'.ToString()) + ")";
+        static readonly String rx_delimiter = @"(?<=[^" + Regex.Escape('\\'.ToString()) + "](?:" + Regex.Escape(@"\\") + ")*" + Regex.Escape('\n'.ToString()) + ")";
 
         public TrackerConfigDescriptor ConfigDescriptor { get; protected internal set; }
         public Version ActiveVersion { get; protected internal set; }
@@ -117,7 +117,7 @@ namespace syraRio.Protocol {
         {
             lock (m_syncRoot) {
                 // convert received bytewise data to utf-8
-                Char[] chars = new char[args.Data.Length];
+                Char[] chars = new char[Encoding.UTF8.GetMaxCharCount(args.Data.Length)];
                 // The decoder is a field, not a fresh one per call, so a multi-byte UTF-8 sequence
                 // split across two chunks is joined correctly on the next call.
                 int charCount = m_decoder.GetChars(args.Data, 0, args.Data.Length, chars, 0);
