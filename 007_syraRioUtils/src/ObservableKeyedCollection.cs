@@ -83,14 +83,21 @@ namespace syraRio.Utils
 
         public void AddRange(IEnumerable<TItem> items)
         {
-            // Per-item notifications are suppressed here; a single Add event with all the items is
-            // raised afterwards.
+            // Per-item notifications are suppressed here; a single Add event with all the items, at
+            // the index of the first, is raised afterwards. The items are listed once, so the event
+            // carries the very objects added.
+            var added = new List<TItem>(items);
             m_deferNCC = true;
-            foreach (var item in items)
-                Add(item);
-
-            m_deferNCC = false;
-            NotifyOfChanges(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, items));
+            try
+            {
+                foreach (var item in added)
+                    Add(item);
+            }
+            finally
+            {
+                m_deferNCC = false;
+            }
+            NotifyOfChanges(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, added, Count - added.Count));
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using syraRio.Tracker;
 using syraRio.Utils;
 using Xunit;
@@ -20,6 +21,9 @@ namespace syraRio.Tests
 
             channels.Remove("AIN1");
             Assert.Equal(new[] { "vm BAT1", "vm AIN2" }, viewModels);
+
+            channels.AddRange(new[] { "CNT1", "CNT2" }.Select(cid => new DeviceChannel(cid)));
+            Assert.Equal(new[] { "vm BAT1", "vm AIN2", "vm CNT1", "vm CNT2" }, viewModels);
 
             channels.Clear();
             Assert.Empty(viewModels);
