@@ -53,7 +53,7 @@ namespace syraRio.Tracker {
 		/// parameter, cookie or channel.
 		/// </summary>
 		public void Apply( TrackerState ts ) {
-			foreach (var i in Params)
+			foreach (var i in Params.Where( p => !m_ServiceParams.Contains( p.Key ) ))
 				ts.Params[i.Key].Value = i.Value;
 			foreach (var k in Cookies)
 				ts.Cookies[k.Key].Value = k.Value;

@@ -143,11 +143,13 @@ namespace syraRio.Tests
         {
             var s = new Session();
             s.Tracker.Post("BC:U:AIN2:7.5\n");
-            var file = "{\"Params\":{\"APN\":\"m2m\"},\"Channels\":{\"AIN2\":{\"RUN_TLD\":\"5\",\"STOP_TLD\":\"7\"}}}";
+            var file = "{\"Params\":{\"APN\":\"m2m\",\"DEVICE_ID\":\"TRK-9\",\"IMEI\":\"1\"},\"Channels\":{\"AIN2\":{\"RUN_TLD\":\"5\",\"STOP_TLD\":\"7\"}}}";
             s.TCC.LoadConfiguration(new MemoryStream(Encoding.UTF8.GetBytes(file)));
 
             var ain2 = s.State.Channels["AIN2"];
             Assert.Equal("m2m", s.State.Params["APN"].Value);
+            Assert.Equal("TRK-1", s.State.Params["DEVICE_ID"].Value);
+            Assert.Equal("350000000000001", s.State.Params["IMEI"].Value);
             Assert.Equal("5", ain2.Params["RUN_TLD"].Value);
             Assert.Equal("7", ain2.Params["STOP_TLD"].Value);
             Assert.Equal("Input AIN2", ain2.Params["NAME"].Value);

@@ -37,12 +37,13 @@ namespace syraRio.Configurator.Core
         }
 
         /// <summary>
-        /// Only keys present in this configuration are written; other state entries stay as they
-        /// were. Params and Channels must not be null, which happens when the JSON lacks them.
+        /// Only keys present in this configuration are written, less the read-only and
+        /// out-of-config names that FromState leaves out; other state entries stay as they were.
+        /// Params and Channels must not be null, which happens when the JSON lacks them.
         /// </summary>
         public void ApplyTo(TrackerState ts)
         {
-            foreach (var param in Params)
+            foreach (var param in Params.Where(p => !ProtocolController.ReadOnlyParameters.Contains(p.Key) && !ProtocolController.OutOfConfigParameters.Contains(p.Key)))
             {
                 ts.Params[param.Key] = new StringRecord(param.Key, param.Value);
             }
