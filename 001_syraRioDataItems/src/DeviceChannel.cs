@@ -36,11 +36,13 @@ namespace syraRio.DataItems
         }
 
         /// <summary>
-        /// Copies the check-in settings first, then the current reading and its time, so the copy
-        /// starts with the source's state.
+        /// Copies the name and unit, the check-in settings, then the current reading and its time,
+        /// so the copy starts with the source's state.
         /// </summary>
         public DeviceChannel(DeviceChannel c) : this(c.Cid)
         {
+            Name = c.Name;
+            Unit = c.Unit;
             UpdateDescription(c);
 
             // Provide existing data

@@ -154,13 +154,14 @@ namespace syraRio.Configurator
             try
             {
                 // Reloads the file at ConfigPath and sends it. Any failure, including no path
-                // chosen yet, is swallowed with no message.
+                // chosen yet, is shown in a message box.
                 FileStream file = new FileStream(ViewModel.ConfigPath, FileMode.Open);
                 ViewModel.TCC.LoadConfiguration(file);
                 ViewModel.TCC.SendUpdates();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message);
             }
         }
 
@@ -168,12 +169,13 @@ namespace syraRio.Configurator
         {
             SaveFileDialog dlg = new SaveFileDialog();
             dlg.Filter = "Log text file (*.txt)|*.txt";
-            dlg.FileName = string.IsNullOrWhiteSpace(ViewModel.ConfigPath) ? "syraRio Log.txt" : ViewModel.ConfigPath;
+            // Beside an open configuration the log takes its name with .txt, so the configuration
+            // itself is not suggested; ConfigPath keeps naming the configuration.
+            dlg.FileName = string.IsNullOrWhiteSpace(ViewModel.ConfigPath) ? "syraRio Log.txt" : Path.ChangeExtension(ViewModel.ConfigPath, ".txt");
 
             if (dlg.ShowDialog(this) == true)
             {
                 ViewModel.TCC.SaveTrackerState(dlg.OpenFile());
-                ViewModel.ConfigPath = dlg.FileName;
             }
         }
 

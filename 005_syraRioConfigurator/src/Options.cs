@@ -3,6 +3,7 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 using syraRio.Configurator.Properties;
 using WPFLocalizeExtension.Engine;
@@ -57,9 +58,9 @@ namespace syraRio.Configurator
 			// A fresh style each call, so a Display setter from an earlier call does not persist.
 			var wndParent = new Style(typeof(Window), Application.Current.Resources["syraRioWindowImpl"] as Style);
 
-			// Compares against the localized name, so the stored TextMode must match the current
-			// culture's string.
-			if (Properties.OptionsWindow.TextDisplay == settings.TextMode)
+			// The stored TextMode is the name in the language it was chosen under, so it is
+			// compared with the name in each supported language.
+			if (SupportedLocales.Values.Any(l => Properties.OptionsWindow.ResourceManager.GetString("TextDisplay", CultureInfo.GetCultureInfo(l)) == settings.TextMode))
 				wndParent.Setters.Add(new Setter(TextOptions.TextFormattingModeProperty, TextFormattingMode.Display));
 
 			Application.Current.Resources["syraRioWindow"] = wndParent;

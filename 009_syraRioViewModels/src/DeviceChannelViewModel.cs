@@ -78,6 +78,7 @@ namespace syraRio.ViewModels
                 // Name falls back to Cid, so a Cid change must also refresh Name and the grouping
                 // prefix.
                 case nameof(DeviceChannel.Cid) :
+                    Cid = m_channel.Cid;
                     NotifyFor(nameof(Cid), nameof(CidPrefix), nameof(Name));
                     break;
                 case nameof(DeviceChannel.Readout) :

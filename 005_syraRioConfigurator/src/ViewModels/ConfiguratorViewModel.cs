@@ -121,6 +121,9 @@ namespace syraRio.Configurator.ViewModels
 		{
 			try
 			{
+				// A tracker already connected is released first, as on its detach.
+				if (m_connection != null)
+					Disconnect(m_connection.ConnectionID);
 				m_connection = m_connManager.Connect(id);
 				m_connection.Disconnected += HandleTrackerDetached;
 				m_connection.ErrorOccurred += HandleErrorOccurred;

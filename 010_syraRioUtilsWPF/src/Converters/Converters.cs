@@ -147,7 +147,8 @@ namespace syraRio.Utils.WPF.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (targetType != typeof(bool))
+            // A radio button's IsChecked is a nullable bool.
+            if (targetType != typeof(bool) && targetType != typeof(bool?))
                 return DependencyProperty.UnsetValue;
 
             // Checked when the bound value equals this button's parameter. A null value throws.
